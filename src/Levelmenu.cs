@@ -14,7 +14,7 @@ public class Levelmenu : MonoBehaviour {
     Rect screen;
 
     bool showMenu;
-    float timeScale;
+    float timeScale = 1f;
 
     void Update() {
         // Recentred every frame to follow window size changes.
@@ -69,7 +69,7 @@ public class Levelmenu : MonoBehaviour {
                 showMenu = false;
                 break;
             case 1:
-                // Restores whatever the last Pause choice saved.
+                // Restores whatever the last Pause choice saved, or normal time before any Pause.
                 Time.timeScale = timeScale;
                 showMenu = false;
                 break;
