@@ -22,9 +22,10 @@ public static class Program
         while (!quit && (line = Console.ReadLine()) != null)
         {
             Type(line);
-            if (Status() != status)
+            string now = Status();
+            if (now != status)
             {
-                status = Status();
+                status = now;
                 Console.WriteLine(status);
             }
         }
