@@ -63,8 +63,12 @@ public class Levelmenu : MonoBehaviour {
     {
         switch (selected) {
             case 0:
-                // Saved so Resume can restore the scale that was active before pausing.
-                timeScale = Time.timeScale;
+                // Saved so Resume can restore the scale that was active before pausing. A second
+                // Pause keeps the scale saved by the first.
+                if (Time.timeScale != 0f)
+                {
+                    timeScale = Time.timeScale;
+                }
                 Time.timeScale = 0f;
                 showMenu = false;
                 break;

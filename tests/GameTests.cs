@@ -251,7 +251,7 @@ public class GameTests : IDisposable
     public void PauseMenuPausesResumesAndExits()
     {
         var hero = Load("Tavern");
-        Type("Cancel", "click 0", "5 right");
+        Type("Cancel", "click 0", "Cancel", "click 0", "5 right");
         Assert.Equal(0f, hero.transform.position.x);
         Type("Cancel", "click 1", "5 right");
         Assert.Equal(0.5f, hero.transform.position.x, 3);
