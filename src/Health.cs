@@ -17,7 +17,7 @@ public class Health : MonoBehaviour
     
     void Start()
     {
-        _health = 3;
+        _health = MAXHEALTH;
     }
     
     public void TakeDamage(float amount)
